@@ -28,7 +28,7 @@ public class InfoWindow : GameMenuWindow
 
 		int level = int.MaxValue;
 
-		if (GameManager.getInstance().getMode() == GameManager.Mode.CHALLENGE)
+		if (GameManager.getInstance().getMode() == GameMode.CHALLENGE)
 		{
 			level = GameManager.getInstance().getDifficulty();
 		}

@@ -13,7 +13,7 @@ public class PauseWindow : GameMenuWindow
 
 		// In challenge mode the pause window slides away and the quit confirmation opens instead
 		// of leaving straight away.
-		if (GameManager.getInstance().getMode() == GameManager.Mode.CHALLENGE)
+		if (GameManager.getInstance().getMode() == GameMode.CHALLENGE)
 		{
 			transform.DOLocalMoveY(ANIMATION_DISTANCE, ANIMATION_TIME_HIDE)
 				.SetEase(Ease.OutExpo)

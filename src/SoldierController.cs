@@ -128,7 +128,7 @@ public class SoldierController : MonoBehaviour {
 		int rowCount = 5;
 		// The tutorial only runs in endless mode for a profile with no countries yet. Its three
 		// fixed rows take the place of three random rows, so only 2 random rows follow.
-		if (GameManager.getInstance().getMode() == GameManager.Mode.ENDLESS && PlayerProfile.getInstance().GetMyCountries().Count == 0) {
+		if (GameManager.getInstance().getMode() == GameMode.CAMPAIGN && PlayerProfile.getInstance().GetMyCountries().Count == 0) {
 			tutorial = true;
 			rowCount = 2;
 

@@ -66,7 +66,7 @@ public class SoldierHome : Unit
 		// In story mode the stats come from the profile, and each owned upgrade doubles its stat.
 		// Having both also selects the combined sprite, so the combined check must come before the
 		// single ones.
-		if (GameManager.getInstance ().getMode () == GameManager.Mode.STORY) 
+		if (GameManager.getInstance ().getMode () == GameMode.CAMPAIGN) 
 		{
 			this.hp = PlayerProfile.getInstance ().getSoldierHP ();
 			this.damage = PlayerProfile.getInstance ().getSoldierDamage ();

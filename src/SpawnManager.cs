@@ -29,7 +29,7 @@ public class SpawnManager
 	public SpawnManager()
 	{
 		// Game Mode
-		if( GameManager.getInstance().getMode() == GameMode.STORY  &&   GameManager.getInstance().getDifficulty() < 1 )
+		if( GameManager.getInstance().getMode() == GameMode.CAMPAIGN  &&   GameManager.getInstance().getDifficulty() < 1 )
 		{	// Countries enabled for Level 1
 			nationalities.Add( Nationality.AMERICAN );
 			nationalities.Add( Nationality.BRITISH );
@@ -68,7 +68,7 @@ public class SpawnManager
 
 		// If story mode then set the special units depending on difficulty
 		int spawnLevel = Int32.MaxValue;
-		if( GameManager.getInstance().getMode() == GameMode.STORY )
+		if( GameManager.getInstance().getMode() == GameMode.CAMPAIGN )
 		{
 			spawnLevel = GameManager.getInstance().getDifficulty();
 		}

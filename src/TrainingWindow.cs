@@ -46,7 +46,7 @@ public class TrainingWindow : MenuWindow
         }
         else
         {
-            // The first button answers YesTapped, which OnDialogClose turns into opening the coin
+            // The first button answers YesOk, which OnDialogClose turns into opening the coin
             // store.
             IOSDialog dialog = IOSDialog.Create("Oops", "You don't have enough coins!", "Get Coins", "Ok");
             // A handler is attached to each new dialog, so it runs once for that dialog.
@@ -100,13 +100,13 @@ public class TrainingWindow : MenuWindow
         switch (result)
         {
 
-            case IOSDialogResult.YesTapped:
+            case IOSDialogResult.YesOk:
 
                 Debug.Log("Yes Pressed");
                 sceneWorld.ClickedBuy();
                 break;
 
-            case IOSDialogResult.NoTapped:
+            case IOSDialogResult.NoCancel:
 
                 Debug.Log("No Pressed");
                 break;

@@ -24,7 +24,7 @@ public class Wall : Unit
 	void Start()
 	{
 		// In Story / Practice
-		if( GameManager.getInstance().getMode() == GameMode.STORY )
+		if( GameManager.getInstance().getMode() == GameMode.CAMPAIGN )
 		{
 			this.hpMax = PlayerProfile.getInstance().getWallHP();
 			if( GameManager.getInstance().getAbilityUpgrades().Contains( AbilityUpgrade.WALL ) )

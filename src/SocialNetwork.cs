@@ -1,0 +1,8 @@
+/// <summary>
+/// Where a result can be shared.
+/// </summary>
+public enum SocialNetwork
+{
+	FACEBOOK,
+	TWITTER
+}
