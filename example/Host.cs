@@ -31,6 +31,8 @@ namespace Example
 			NativeHost.Reset();
 			Engine.RegisterScene("SceneIntro", Scenes.BuildIntro);
 			Engine.RegisterScene("SceneMainMenu", Scenes.BuildMainMenu);
+			Engine.RegisterScene("SceneWorld", Scenes.BuildWorld);
+			Engine.RegisterScene("SceneGame", Scenes.BuildGame);
 			Engine.Boot(Scenes.BuildBoot);
 			// The boot scene's Start loads the first scene, whose scripts start in the next frame.
 			Engine.Frame();

@@ -29,6 +29,15 @@ namespace Example
 			w.Fill(camera.AddComponent<CameraBackground>());
 		}
 
+		/// <summary>The grey overlay behind windows; tapping it closes the window.</summary>
+		public static ImageGrey GreyOverlay(Wiring w)
+		{
+			ImageGrey grey = w.Add<ImageGrey>("ImageGrey", w.canvas);
+			Host.ButtonCommands[grey.gameObject.AddComponent<Button>()] = "ImageGrey.Clicked";
+			grey.gameObject.SetActive(false);
+			return grey;
+		}
+
 		public static void BuildIntro()
 		{
 			Wiring w = new Wiring();
@@ -61,7 +70,7 @@ namespace Example
 		public static void BuildMainMenu()
 		{
 			Wiring w = new Wiring();
-			w.Add<ImageGrey>("ImageGrey", w.canvas).gameObject.SetActive(false);
+			GreyOverlay(w);
 
 			SettingsWindow settings = w.Create<SettingsWindow>("SettingsWindow", w.canvas, 0, 1200);
 			settings.buttonSound = w.Button("Sound", settings.transform, "SettingsWindow.ClickedSound", -200, 200).gameObject;

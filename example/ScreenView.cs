@@ -33,7 +33,19 @@ namespace Example
 				string command;
 				Host.ButtonCommands.TryGetValue(button, out command);
 				screen.AppendLine("button [" + (label != null && label.text != string.Empty ? label.text : button.name) + "]"
-					+ (button.interactable ? string.Empty : " (disabled)") + (command != null ? "  click " + command : string.Empty));
+					+ (button.interactable ? string.Empty : " (disabled)") + (button.image != null && button.image.color.a < 0.99f ? " (dimmed)" : string.Empty) + (command != null ? "  click " + command : string.Empty));
+			}
+			WPM.WorldMapGlobe globe = visible.Select(o => o.GetComponent<WPM.WorldMapGlobe>()).FirstOrDefault(g => g != null);
+			if (globe != null)
+			{
+				if (globe.showCountryNames)
+					screen.AppendLine("globe shows the country names");
+				for (int i = 0; i < globe.countries.Length; i++)
+				{
+					Color? color = globe.GetCountryColor(i);
+					if (color.HasValue && !color.Value.Equals(Color.grey))
+						screen.AppendLine("country " + globe.countries[i].name + ": " + ColorName(color.Value));
+				}
 			}
 			foreach (string popup in NativeHost.OpenPopups)
 				screen.AppendLine("popup " + popup + "  (answer yes|no)");
@@ -82,6 +94,17 @@ namespace Example
 					return false;
 			}
 			return true;
+		}
+
+		static string ColorName(Color c)
+		{
+			if (c.Equals(Color.red))
+				return "red";
+			if (c.Equals(Color.yellow))
+				return "yellow";
+			if (c.Equals((Color)new Color32(173, 255, 47, 255)))
+				return "green-yellow";
+			return "rgb " + Format(c.r) + " " + Format(c.g) + " " + Format(c.b);
 		}
 
 		static string Format(float value)

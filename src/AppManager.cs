@@ -85,6 +85,16 @@ public class AppManager : MonoBehaviour
 
 		Singleton<GooglePlayConnection>.Instance.Connect();
 
+		IOSInAppPurchaseManager.OnTransactionComplete += OnTransactionComplete;
+		IOSInAppPurchaseManager.OnStoreKitInitComplete += OnStoreKitInitComplete;
+		IOSInAppPurchaseManager.OnVerificationComplete += HandleOnVerificationComplete;
+		Singleton<IOSInAppPurchaseManager>.Instance.LoadStore();
+
+		GameCenterManager.OnAuthFinished += OnAuthFinished;
+		GameCenterManager.OnLeadrboardInfoLoaded += OnLeadrboardInfoLoaded;
+		GameCenterManager.OnScoreSubmitted += OnScoreSubmitted;
+		GameCenterManager.Init();
+
 		if (PlayerProfile.getInstance().HasSeen("INTRO"))
 			LoadMainMenu();
 		else

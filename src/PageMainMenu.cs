@@ -139,6 +139,17 @@ public class PageMainMenu : MonoBehaviour
 
     public void ClickedBuy()
     {
+
+        if (buyWindow.IsOnScreen())
+            return;
+
+        SoundManager.getInstance().PlayPop();
+
+        HideButtons(false);
+        buyWindow.Show();
+
+        imageGrey.Show(buyWindow);
+
     }
 
     public void ClickedBuyLife()

@@ -210,6 +210,32 @@ public class SceneWorld : MonoBehaviour {
 	}
 	
 	public void ClickedBuy() {
+		// Nothing happens if the coin window is already shown.
+		if (buyWindow.IsOnScreen ()) {
+			return;
+		}
+		SoundManager.getInstance().PlayPop();
+		// Like ClickedBuyLife: an open training or level window closes first.
+		MenuWindow openWindow = trainingWindow.IsOnScreen () ? (MenuWindow) trainingWindow : levelWindow.IsOnScreen () ? levelWindow : null;
+		if (openWindow != null) {
+			openWindow.CloseOnly();
+			MenuWindow.OnCloseCompleteEvent handler = null;
+			handler += () =>
+			{
+				openWindow.OnCloseComplete -= handler;
+				HideButtons();
+				coinBar.Show();
+				lifeBar.Show();
+				buyWindow.Show();
+			};
+			openWindow.OnCloseComplete += handler;
+		} else {
+			HideButtons();
+			coinBar.Show();
+			lifeBar.Show();
+			buyWindow.Show();
+		}
+		imageGrey.Show(buyWindow);
 	}
 	
 	public void ClickedBuyLife() {

@@ -29,6 +29,15 @@ namespace Game.Tests
 			Host.Start(prefs, null);
 		}
 
+		/// <summary>A fresh game, past the intro, on the main menu.</summary>
+		public static Play AtMenu(int seed = 1)
+		{
+			Play game = new Play(seed);
+			game.Do("click PageIntro.ClickedSkip");
+			game.Do("wait 1");
+			return game;
+		}
+
 		public string Do(string command)
 		{
 			string output = Host.Execute(command);
