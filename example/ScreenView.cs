@@ -89,6 +89,8 @@ namespace Example
 				return true;
 			for (Transform t = go.transform; t != canvas; t = t.parent)
 			{
+				if (t.localScale.x == 0 || t.localScale.y == 0)
+					return false;
 				Vector3 p = t.position - canvas.position;
 				if (Math.Abs(p.x) > Wiring.CanvasWidth / 2 + 1 || Math.Abs(p.y) > Wiring.CanvasHeight / 2 + 1)
 					return false;
