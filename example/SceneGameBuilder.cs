@@ -1,3 +1,6 @@
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -18,6 +21,7 @@ namespace Example
 			ImageGrey grey = w.Add<ImageGrey>("ImageGrey", w.canvas);
 			grey.gameObject.SetActive(false);
 			TutorialFinger finger = w.Add<TutorialFinger>("TutorialFinger", null);
+			w.Label("finger", finger.sprite.transform, string.Empty).gameObject.AddComponent<FingerLabel>();
 			finger.sprite.gameObject.SetActive(false);
 			SceneController scene = w.Create<SceneController>("SceneController", null);
 			SoldierController soldiers = w.Create<SoldierController>("SoldierController", null);
@@ -44,6 +48,7 @@ namespace Example
 			scene.panelLoading = w.Add<PanelLoading>("PanelLoading", w.canvas);
 			w.Fill(scene);
 			scene.cloudPrefab.gameObject.AddComponent<SpriteRenderer>();
+			w.Label("cloud", scene.cloudPrefab.transform, string.Empty).gameObject.AddComponent<PositionLabel>();
 		}
 
 		/// <summary>SoldierController and every prefab it instantiates, with the colliders their scripts rely on.</summary>
@@ -100,6 +105,7 @@ namespace Example
 			home.containerSkeletons = Wiring.Child("Skeletons", home.transform, 0, 0.3f);
 			home.fireContainer = Wiring.Child("Fires", home.transform, 0, 0.3f);
 			home.fence = w.Add<Fence>("Fence", home.transform, 0, 0.25f);
+			w.Label("Fence", home.fence.spriteElectricity.transform, "electrified");
 			home.fence.spriteElectricity.gameObject.SetActive(false);
 			home.cannon = w.Add<Cannon>("Cannon", home.transform, 0, -0.2f);
 			w.Fill(home);
@@ -109,6 +115,7 @@ namespace Example
 				prefab.name = prefab.GetType().Name;
 			home.wallPrefab.spriteBag.SetSprite("Bags");
 			home.wallPrefab.spriteBagHard.SetSprite("Bags Hard");
+			w.Label("Wall", home.wallPrefab.spriteBagHard.transform, "steel");
 			home.wallPrefab.spriteBagHard.gameObject.SetActive(false);
 			Collide(home.firePrefab, 0.15f, 0.2f, false);
 			Collide(home.cannon.cannonBallPrefab, 0.15f, 0.15f, false);
@@ -268,6 +275,41 @@ namespace Example
 				name = "Soldier fleeing";
 			else
 				name = "Soldier " + (type == EnemyType.SOLDIER ? soldier.getNationality().ToString() : type.ToString());
+		}
+	}
+
+	/// <summary>For `screen`: where the object is, e.g. "cloud: at -0.4 0.62".</summary>
+	public class PositionLabel : MonoBehaviour
+	{
+		void Update()
+		{
+			Vector3 p = transform.position;
+			GetComponent<Text>().text = string.Format(CultureInfo.InvariantCulture, "at {0:0.##} {1:0.##}", p.x, p.y);
+		}
+	}
+
+	/// <summary>
+	/// For `screen`: the points the tutorial finger rests on, in order, i.e. the chain it shows, e.g.
+	/// "finger: swipe -0.09 0.8 > 0.09 0.8 > 0.28 0.8".
+	/// </summary>
+	public class FingerLabel : MonoBehaviour
+	{
+		readonly List<Vector3> stops = new List<Vector3>();
+		Vector3 last;
+
+		void OnEnable()
+		{
+			stops.Clear();
+		}
+
+		void Update()
+		{
+			Vector3 p = transform.position;
+			if (p == last && !stops.Contains(p))
+				stops.Add(p);
+			last = p;
+			GetComponent<Text>().text = stops.Count == 0 ? string.Empty
+				: "swipe " + string.Join(" > ", stops.Select(s => string.Format(CultureInfo.InvariantCulture, "{0:0.##} {1:0.##}", s.x, s.y)));
 		}
 	}
 }

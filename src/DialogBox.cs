@@ -39,7 +39,7 @@ public class DialogBox : MonoBehaviour {
 		sequenceShow.Insert(0f, imageSoldier.transform.DOLocalMoveX(POSITION_X_SHOW, ANIMATION_TIME_SHOW));
 		sequenceShow.Pause();
 
-		sequenceHide = DOTween.Sequence().SetAutoKill(false);
+		sequenceHide = DOTween.Sequence().SetAutoKill(false).OnComplete(ShowPending);
 		sequenceHide.Insert(0f, textMessage.transform.DOScale(Vector3.zero, ANIMATION_TIME_HIDE));
 		sequenceHide.Insert(0f, imageBackground.transform.DOScale(Vector3.zero, ANIMATION_TIME_HIDE));
 		sequenceHide.Insert(0f, imageSoldier.transform.DOLocalMoveX(POSITION_X_HIDE, ANIMATION_TIME_HIDE));
@@ -77,6 +77,15 @@ public class DialogBox : MonoBehaviour {
 			// once the queue is empty.
 			textMessage.text = pendingMessages[0];
 			pendingMessages.RemoveAt(0);
+		}
+	}
+
+	private void ShowPending() {
+		// A message queued while the box was hiding is shown once it has gone.
+		if (pendingMessages.Count > 0) {
+			string msg = pendingMessages[0];
+			pendingMessages.RemoveAt(0);
+			Show(msg);
 		}
 	}
 
