@@ -123,6 +123,10 @@ namespace Example
 		/// <summary>`Type.Method [arg]` or `Type[N].Method [arg]`: calls the public method on the active object of that type.</summary>
 		static string Click(string command)
 		{
+			// A person cannot press a disabled button.
+			Button[] buttons = ButtonCommands.Where(b => b.Key != null && b.Value == command).Select(b => b.Key).ToArray();
+			if (buttons.Length > 0 && buttons.All(b => !b.interactable))
+				return "the button is disabled";
 			string[] parts = command.Split(new[] { ' ' }, 2, StringSplitOptions.RemoveEmptyEntries);
 			string target = parts[0];
 			int dot = target.LastIndexOf('.');

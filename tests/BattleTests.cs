@@ -233,7 +233,7 @@ namespace Game.Tests
 			Assert.Contains("text  textCoins: 100", screen);
 			Assert.Contains("button [Continue] (disabled)", screen);
 			Assert.DoesNotContain("Watch Ad", screen);
-			Assert.Contains("popup Not Enough Coins", game.Do("click GameoverWindow.ClickedContinue") + game.Screen());
+			Assert.Equal("the button is disabled", game.Do("click GameoverWindow.ClickedContinue"));
 
 			game.Do("click GameoverWindow.ClickedReturn");
 			Assert.Equal("SceneWorld", game.Scene);
