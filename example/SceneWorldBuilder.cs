@@ -49,15 +49,7 @@ namespace Example
 			BuildLevelWindow(w);
 			BuildTrainingWindow(w);
 
-			BuyWindow buy = w.Add<BuyWindow>("BuyWindow", w.canvas, 0, 1200);
-			for (int i = 1; i <= 4; i++)
-				w.Button("Pack " + i, buy.transform, "BuyWindow.ClickedBuy" + i, 0, 300 - i * 150);
-
-			BuyLifeWindow buyLife = w.Create<BuyLifeWindow>("BuyLifeWindow", w.canvas, 0, 1200);
-			buyLife.buttonBuy = w.Button("Buy", buyLife.transform, "BuyLifeWindow.ClickedBuy", 0, -100);
-			buyLife.buttonClose = w.Button("Close", buyLife.transform, "ImageGrey.Clicked", 300, 300);
-			w.Fill(buyLife);
-			buyLife.textMessage.text = "One life for 100 coins";
+			StoreWindows(w);
 
 			w.Fill(world);
 		}

@@ -38,6 +38,20 @@ namespace Example
 			return grey;
 		}
 
+		/// <summary>The coin store with its four packs, and the buy-life window.</summary>
+		public static void StoreWindows(Wiring w)
+		{
+			BuyWindow buy = w.Add<BuyWindow>("BuyWindow", w.canvas, 0, 1200);
+			for (int i = 1; i <= 4; i++)
+				w.Button("Pack " + i, buy.transform, "BuyWindow.ClickedBuy" + i, 0, 300 - i * 150);
+
+			BuyLifeWindow buyLife = w.Create<BuyLifeWindow>("BuyLifeWindow", w.canvas, 0, 1200);
+			buyLife.buttonBuy = w.Button("Buy", buyLife.transform, "BuyLifeWindow.ClickedBuy", 0, -100);
+			buyLife.buttonClose = w.Button("Close", buyLife.transform, "ImageGrey.Clicked", 300, 300);
+			w.Fill(buyLife);
+			buyLife.textMessage.text = "One life for 100 coins";
+		}
+
 		public static void BuildIntro()
 		{
 			Wiring w = new Wiring();
@@ -79,15 +93,7 @@ namespace Example
 			settings.buttonGameInfo = w.Button("Game Info", settings.transform, "PageMainMenu.ClickedGameInfo", 200, -100).gameObject;
 			w.Fill(settings);
 
-			BuyWindow buy = w.Add<BuyWindow>("BuyWindow", w.canvas, 0, 1200);
-			for (int i = 1; i <= 4; i++)
-				w.Button("Pack " + i, buy.transform, "BuyWindow.ClickedBuy" + i, 0, 300 - i * 150);
-
-			BuyLifeWindow buyLife = w.Create<BuyLifeWindow>("BuyLifeWindow", w.canvas, 0, 1200);
-			buyLife.buttonBuy = w.Button("Buy", buyLife.transform, "BuyLifeWindow.ClickedBuy", 0, -100);
-			buyLife.buttonClose = w.Button("Close", buyLife.transform, "ImageGrey.Clicked", 300, 300);
-			w.Fill(buyLife);
-			buyLife.textMessage.text = "One life for 100 coins";
+			StoreWindows(w);
 
 			GameInfoWindow info = w.Add<GameInfoWindow>("GameInfoWindow", w.canvas, 0, 1500);
 			w.Label("Text", info.transform, "Swipe three or more soldiers of the same flag to take them out. Hold the line until the clock runs out.");
