@@ -110,6 +110,9 @@ namespace Example
 			w.Button("Play", menu.panelButtons.transform, "PageMainMenu.ClickedPlay");
 			menu.buttonSettings = w.Button("Settings", w.bottom, "PageMainMenu.ClickedSettings", -400, 100).gameObject;
 			menu.buttonLeaderboard = w.Button("Leaderboard", w.bottom, "PageMainMenu.ClickedGameCenter", 400, 100).gameObject;
+			// The secret code's two tap areas, in the top corners.
+			w.Button("Code l", w.top, "PageMainMenu.ClickCode l", -400, -200);
+			w.Button("Code r", w.top, "PageMainMenu.ClickCode r", 400, -200);
 			menu.canvas = w.canvas.GetComponent<Canvas>();
 			w.Fill(menu);
 		}

@@ -1,3 +1,4 @@
+using System.Text.RegularExpressions;
 using SA.Common.Pattern;
 using UnityEngine;
 using Xunit;
@@ -119,10 +120,13 @@ namespace Game.Tests
 		[Fact]
 		public void TheSecretCodeStartsAChallenge()
 		{
-			foreach (string tap in new[] { "l", "l", "r", "r", "l" })
-				game.Do("click PageMainMenu.ClickCode " + tap);
+			string screen = game.Screen();
+			string left = Regex.Match(screen, @"button \[Code l\]  click (.*)").Groups[1].Value;
+			string right = Regex.Match(screen, @"button \[Code r\]  click (.*)").Groups[1].Value;
+			foreach (string tap in new[] { left, left, right, right, left })
+				game.Do("click " + tap);
 			Assert.Equal("SceneMainMenu", game.Scene);
-			game.Do("click PageMainMenu.ClickCode r");
+			game.Do("click " + right);
 			Assert.Equal("SceneGame", game.Scene);
 			Assert.Equal(GameMode.CHALLENGE, GameManager.getInstance().getMode());
 		}
