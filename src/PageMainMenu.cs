@@ -145,8 +145,28 @@ public class PageMainMenu : MonoBehaviour
 
         SoundManager.getInstance().PlayPop();
 
-        HideButtons(false);
-        buyWindow.Show();
+        // With the life window open, the coin window waits for it to finish leaving.
+        if (buyLifeWindow.IsOnScreen())
+        {
+
+            buyLifeWindow.Hide();
+
+            MenuWindow.OnCloseCompleteEvent handler = null;
+            handler = delegate {
+
+                buyLifeWindow.OnCloseComplete -= handler;
+
+                HideButtons(false);
+                buyWindow.Show();
+            };
+            buyLifeWindow.OnCloseComplete += handler;
+
+        }
+        else
+        {
+            HideButtons(false);
+            buyWindow.Show();
+        }
 
         imageGrey.Show(buyWindow);
 

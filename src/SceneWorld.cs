@@ -215,8 +215,8 @@ public class SceneWorld : MonoBehaviour {
 			return;
 		}
 		SoundManager.getInstance().PlayPop();
-		// Like ClickedBuyLife: an open training or level window closes first.
-		MenuWindow openWindow = trainingWindow.IsOnScreen () ? (MenuWindow) trainingWindow : levelWindow.IsOnScreen () ? levelWindow : null;
+		// Like ClickedBuyLife: an open training, level or buy-life window closes first.
+		MenuWindow openWindow = trainingWindow.IsOnScreen () ? (MenuWindow) trainingWindow : levelWindow.IsOnScreen () ? levelWindow : buyLifeWindow.IsOnScreen () ? buyLifeWindow : null;
 		if (openWindow != null) {
 			openWindow.CloseOnly();
 			MenuWindow.OnCloseCompleteEvent handler = null;

@@ -92,6 +92,24 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void TheCoinStoreOverTheBuyLifeWindowClosesItFirst()
+		{
+			profile.DecrementLife();
+			game.Do("click PageMainMenu.ClickedBuyLife");
+			game.Do("wait 1");
+			game.Do("click PageMainMenu.ClickedBuy");
+			game.Do("wait 1");
+			game.Do("click ImageGrey.Clicked");
+			game.Do("wait 1");
+			string screen = game.Screen();
+			Assert.DoesNotContain("button [Buy]", screen);
+			Assert.DoesNotContain("button [Pack 1]", screen);
+			game.Do("click PageMainMenu.ClickedBuyLife");
+			game.Do("wait 1");
+			Assert.Contains("button [Buy]", game.Screen());
+		}
+
+		[Fact]
 		public void TheCoinStoreFailsUnpaidAndCreditsAPaidPack()
 		{
 			game.Do("click PageMainMenu.ClickedBuy");
