@@ -159,7 +159,7 @@ public class PanelAbility : MonoBehaviour {
 		}
 		
 		button.Activate( time );
-		this.StartCoroutine( this.AbilityCompleted( ability, time ) );
+		home.StartCoroutine( this.AbilityCompleted( ability, time ) );
 	}
 
 	private IEnumerator AbilityCompleted( Ability ability, float delay )

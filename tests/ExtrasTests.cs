@@ -168,6 +168,20 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void AnAbilityUsedAcrossAPauseCanDropAgain()
+		{
+			Play game = Battle(2);
+			TapTruck(game);
+			Dismiss(game);
+			game.Do("click PanelAbility.ClickedButtonAbility 0");
+			game.Do("click SceneController.ClickedPause");
+			game.Do("click ImageGrey.Clicked");
+			game.Do("wait 10");
+			Assert.Contains(Ability.ELECTRIC_FENCE, Play.Find<PanelAbility>().getAbilitiesAvailable());
+			Assert.Empty(Play.Find<PanelAbility>().getAbilities());
+		}
+
+		[Fact]
 		public void NoTruckComesBeforeTheSecondCountry()
 		{
 			HashSet<string> touched = new HashSet<string>();
