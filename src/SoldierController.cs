@@ -126,7 +126,7 @@ public class SoldierController : MonoBehaviour {
 		offsets.Add(EnemyType.TWO_GUN, -0.01f);
 
 		int rowCount = 5;
-		// The tutorial only runs in endless mode for a profile with no countries yet. Its three
+		// The tutorial only runs in campaign mode for a profile with no countries yet. Its three
 		// fixed rows take the place of three random rows, so only 2 random rows follow.
 		if (GameManager.getInstance().getMode() == GameMode.CAMPAIGN && PlayerProfile.getInstance().GetMyCountries().Count == 0) {
 			tutorial = true;
