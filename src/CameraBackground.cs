@@ -9,7 +9,7 @@ public class CameraBackground : MonoBehaviour
 	public Texture textureCoin;
 
 	private static CameraBackground instance = null;
-	private bool created = false;
+	private static bool created = false;
 
 	public static CameraBackground getInstance()
 	{

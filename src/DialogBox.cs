@@ -47,9 +47,9 @@ public class DialogBox : MonoBehaviour {
 	}
 
 	public void Show(string msg) {
-		// A message that arrives mid-animation is queued instead of restarting a tween that is
-		// already running.
-		if (! sequenceShow.IsPlaying() && ! sequenceHide.IsPlaying()) {
+		// A message that arrives while one is on screen or mid-animation is queued instead of
+		// replacing it or restarting a tween that is already running.
+		if (! sequenceShow.IsPlaying() && ! sequenceHide.IsPlaying() && ! IsOnScreen()) {
 			imageGrey.Show();
 			textMessage.text = msg;
 			sequenceShow.Restart();

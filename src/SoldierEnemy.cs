@@ -381,9 +381,10 @@ public class SoldierEnemy : Unit {
             return;
         }
 
-        // Armoured units ignore the first hit they take. hitCounter is never reset, so only that
-        // one hit is absorbed; with hp at five times the base, armour outlasts any other type.
-        if(type == EnemyType.ARMORED && hitCounter == 0) {
+        // Armoured units ignore the first hit they take, but not an electrified fence's instant
+        // kill. hitCounter is never reset, so only that one hit is absorbed; with hp at five times
+        // the base, armour outlasts any other type.
+        if(type == EnemyType.ARMORED && hitCounter == 0 && damage < int.MaxValue) {
             hitCounter++;
             return;
         }

@@ -30,6 +30,7 @@ public class SoldierHome : Unit
 	private Sequence sequenceHit;
 
 	private Unit  target;
+	private int   hpMax;
 	private List<string> messages = new List<string>();
 
 	private void Start()
@@ -96,6 +97,7 @@ public class SoldierHome : Unit
 			this.hp = SoldierHome.HP;
 			this.damage = SoldierHome.DAMAGE;
 		}
+		this.hpMax = this.hp;
 
 		this.animator.Stop ();
 		Debug.Log ("Home Soldier: HP=" + this.hp + ", Damage=" + this.damage + ", Recovery=" + this.recovery);
@@ -121,6 +123,7 @@ public class SoldierHome : Unit
 			// overwrite the death colour.
 			this.sequenceHit.Complete();
 			this.bloodEffect.Play ();
+			this.deathEffect.Play ();
 			this.spriteFace.color = new Color (0.5f, 0.5f, 0.5f, 0.5f);
 		} else {
 			// One hit in five on average plays the taking-fire voice instead of the hurt voice.
@@ -153,7 +156,7 @@ public class SoldierHome : Unit
 		// Clearing recovering lets the soldier fire again at once after being renewed.
 		this.recovering = false;
 		this.healEffect.Play ();
-		this.hp = PlayerProfile.getInstance ().getSoldierHP ();
+		this.hp = this.hpMax;
 		this.spriteFace.color = Color.white;
 		Invoke ("DisableSuperMode", 3);
 

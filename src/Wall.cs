@@ -134,11 +134,11 @@ public class Wall : Unit
 	public void Renew()
 	{
 		SoundManager.getInstance().PlayBoostDefense();
-		// Renew uses the Invoke route to end super mode while superTimer stays as is.
+		// Renew gives at least three seconds of super mode on the timer that Update counts down.
 		this.superMode = true;
 		this.particleDefense.Play();
-		this.hp = PlayerProfile.getInstance().getWallHP();
-		this.Invoke( "DisableSuperMode", 3.0f );
+		this.hp = this.hpMax;
+		this.superTimer = Mathf.Max( this.superTimer, 3.0f );
 		Debug.Log ("Wall Renew: HP=" + this.hp);
 	}
 

@@ -152,6 +152,10 @@ namespace Game.Tests
 			Assert.True(Kills > 0);
 			Assert.Equal(0, Play.Find<SoldierController>().matchCount);
 			Assert.Contains(UnityEngine.Object.FindObjectsOfType<Wall>(), w => w.getHP() < PlayerProfile.getInstance().getWallHP());
+
+			SoldierHome soldier = UnityEngine.Object.FindObjectsOfType<SoldierHome>().First(s => !s.IsKilled());
+			soldier.TakeDamage(soldier.getHP());
+			Assert.True(soldier.IsDying());
 		}
 
 		/// <summary>How far the army comes down in a second.</summary>
@@ -215,7 +219,7 @@ namespace Game.Tests
 		[Fact]
 		public void ALostBaseCanContinueWithAnAdThenOnlyForCoins()
 		{
-			Play game = Battle();
+			Play game = Battle(null, 1, AbilityUpgrade.WALL, AbilityUpgrade.HP);
 			DismissHints(game);
 			string screen = WaitFor(game, "text  Title: Base Lost");
 			Assert.Contains("text  textCoins: 0", screen);
@@ -227,6 +231,16 @@ namespace Game.Tests
 			Assert.DoesNotContain("Base Lost", screen);
 			Assert.Contains("touch Jeep at", screen);
 			Assert.Equal(100, Play.Find<HomeController>().cannon.getHP());
+			// The reinforced base is back at its doubled hit points, and the walls take no hits for three seconds.
+			Assert.All(UnityEngine.Object.FindObjectsOfType<SoldierHome>(), s => Assert.Equal(2 * 25, s.getHP()));
+			Wall wall = Play.Find<Wall>();
+			Assert.Equal(2 * 50, wall.getHP());
+			game.Do("wait 2");
+			wall.TakeDamage(5);
+			Assert.Equal(2 * 50, wall.getHP());
+			game.Do("wait 1.5");
+			wall.TakeDamage(5);
+			Assert.True(wall.getHP() < 2 * 50);
 
 			FellCannon();
 			screen = WaitFor(game, "text  Title: Base Lost", 5);

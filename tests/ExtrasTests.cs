@@ -182,6 +182,22 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void AnElectrifiedFenceKillsAnArmoredSoldierToo()
+		{
+			Play game = Battle(60, 5);
+			SoldierEnemy armored = null;
+			for (float waited = 0; armored == null || !armored.IsBattling(); waited += 0.5f)
+			{
+				Assert.True(waited < 120);
+				Tips(game, 0.5f);
+				armored = armored ?? UnityEngine.Object.FindObjectsOfType<SoldierEnemy>().FirstOrDefault(s => s.getType() == EnemyType.ARMORED);
+				if (armored != null && !Play.Find<Fence>().isElectricityOn())
+					Play.Find<HomeController>().EnableElectricFence(120);
+			}
+			Assert.True(armored.IsKilled());
+		}
+
+		[Fact]
 		public void NoTruckComesBeforeTheSecondCountry()
 		{
 			HashSet<string> touched = new HashSet<string>();
@@ -258,12 +274,17 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void ATipThatComesWhileTheDialogLeavesIsShownNext()
+		public void ATipThatComesWhileTheDialogIsUpOrLeavingIsShownNext()
 		{
 			Play game = Battle(2);
 			SceneController scene = Play.Find<SceneController>();
 			scene.PauseAndShowTip("First tip.");
-			Dismiss(game);
+			game.Do("wait 0.5");
+			scene.PauseAndShowTip("A tip while the first is up.");
+			Assert.Contains("textMessage: First tip.", game.Screen());
+			game.Do("click DialogBox.Hide");
+			Assert.Contains("textMessage: A tip while the first is up.", game.Screen());
+			game.Do("click DialogBox.Hide");
 			scene.PauseAndShowTip("Second tip.");
 			game.Do("wait 0.5");
 			Assert.Contains("textMessage: Second tip.", game.Screen());
