@@ -14,8 +14,8 @@ public class AirAttack : SpecialEffect
 
 	private void Fire()
 	{
-		// From() animates alpha from 1 up to the sprite's current alpha, as a fade-in.
-		DOTween.ToAlpha(() => sprite.color, x => sprite.color = x, 1.0f, AirAttack.ANIMATION_TIME_FADE_IN).SetEase(Ease.Linear).From();
+		// From() animates alpha from 0 up to the sprite's current alpha, as a fade-in.
+		DOTween.ToAlpha(() => sprite.color, x => sprite.color = x, 0.0f, AirAttack.ANIMATION_TIME_FADE_IN).SetEase(Ease.Linear).From();
 		Invoke ("Explode", 0.5f);
 	}
 

@@ -24,7 +24,7 @@ public class GameoverWindow : GameMenuWindow {
 			SceneController.getInstance().Continue();
 
 			// Analytics is sent only after the coins were actually deducted.
-			Analytics.CustomEvent("gameOver", new Dictionary<string, object>
+			Analytics.CustomEvent("continue", new Dictionary<string, object>
 			{
 				{ "countries", PlayerProfile.getInstance().GetMyCountries().Count },
 				{ "coins", coins },

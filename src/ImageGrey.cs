@@ -36,6 +36,9 @@ public class ImageGrey : MonoBehaviour
 		if (currentGameWindow != null)
 			currentGameWindow.Hide();
 
+		currentWindow = null;
+		currentGameWindow = null;
+
 		if (OnClick != null)
 			OnClick();
 	}

@@ -170,6 +170,8 @@ public class PageIntro : MonoBehaviour
         Invoke("PlayHandWriteSounds", 0);
         Invoke("PlayHandWriteSounds", 1);
         Invoke("PlayHandWriteSounds", 2);
+        // Brings the black sprite forward again after Explode pushed it back.
+        spriteBlack.transform.Translate(0, 0, -10);
         spriteBlack.gameObject.SetActive(true);
         container.gameObject.SetActive(false);
 

@@ -225,8 +225,10 @@ public class PageMainMenu : MonoBehaviour
 
     public void ClickCode(string s)
     {
-        // Taps accumulate; the exact sequence starts challenge mode.
+        // Taps accumulate; the exact sequence starts challenge mode, and a tap off it starts over.
         secretCode += s;
+        if (!"llrrlr".StartsWith(secretCode))
+            secretCode = string.Empty;
 
         if (secretCode.Equals("llrrlr"))
         {

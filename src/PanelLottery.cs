@@ -52,11 +52,13 @@ public class PanelLottery : MonoBehaviour {
 		}
 		// counter now holds the number of buttons still spinning. The last one to finish raises
 		// the event. Each button's first tick is delayed by Invoke, so these handlers are in place
-		// before any button completes.
+		// before any button completes. Each handler removes itself, so a later spin starts clean.
 		foreach (ButtonLottery button in buttonLotteries) {
 			if (button.IsUnlocked()) {
-				button.OnSpinComplete += () =>
+				ButtonLottery.OnSpinCompleteEvent handler = null;
+				handler = () =>
 				{
+					button.OnSpinComplete -= handler;
 					counter--;
 					if (counter == 0) {
 						SoundManager.getInstance().PlayPickItem();
@@ -65,6 +67,7 @@ public class PanelLottery : MonoBehaviour {
 						}
 					}
 				};
+				button.OnSpinComplete += handler;
 			}
 		}
 	}

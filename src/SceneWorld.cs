@@ -284,6 +284,8 @@ public class SceneWorld : MonoBehaviour {
 			levelWindow.OnCloseComplete += handler;
 		} else {
 			HideButtons();
+			coinBar.Show();
+			lifeBar.Show();
 			buyLifeWindow.Show();
 		}
 		// The grey overlay appears at once, even while another window is still closing.

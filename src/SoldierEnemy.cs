@@ -155,8 +155,8 @@ public class SoldierEnemy : Unit {
         box.center = box.center + new Vector3(0.0f, 0.08f, 0.0f);
         float offset = 0.005f;
         float time = 0.3f;
-        // Sways the canopy left, centre and right and back in an endless yoyo. This sequence is
-        // never killed here.
+        // Sways the canopy left, centre and right and back in an endless yoyo, until the
+        // paratrooper lands or falls.
         sequenceParachute = DOTween.Sequence().SetLoops(-1, LoopType.Yoyo);
         sequenceParachute.Append(spriteParachute.transform.DOLocalMove(new Vector3(-offset, spriteParachute.transform.localPosition.y, spriteParachute.transform.localPosition.z), time).SetEase(Ease.Linear));
         sequenceParachute.Append(spriteParachute.transform.DOLocalMove(new Vector3(0.0f, spriteParachute.transform.localPosition.y, spriteParachute.transform.localPosition.z), time).SetEase(Ease.Linear));
@@ -221,6 +221,7 @@ public class SoldierEnemy : Unit {
             // longer pop it and OnMouseUp raises OnRelease for it.
             if(type == EnemyType.PARATROOPER) {
                 type = EnemyType.NEUTRAL;
+                sequenceParachute.Kill();
                 spriteParachute.transform.DOScale(Vector3.zero, ANIMATION_TIME_FADE_PARACHUTE).SetEase(Ease.InBack);
             }
 
@@ -314,13 +315,12 @@ public class SoldierEnemy : Unit {
 
     public void MarkSelected(bool select, int number = 0) {
         if(select) {
-            // The clone flag grows and fades out as a one-shot pulse and is never destroyed, so
-            // each selection leaves one invisible child behind.
+            // The clone flag grows and fades out as a one-shot pulse and is destroyed when it ends.
             tk2dSprite cloneFlag = Instantiate(spriteFlag) as tk2dSprite;
             cloneFlag.transform.parent = transform;
             cloneFlag.transform.localPosition = new Vector3(spriteFlag.transform.localPosition.x, spriteFlag.transform.localPosition.y, spriteFlag.transform.localPosition.z - 0.1f);
 
-            Sequence sequenceSelect = DOTween.Sequence();
+            Sequence sequenceSelect = DOTween.Sequence().OnComplete(() => Destroy(cloneFlag.gameObject));
             sequenceSelect.Insert(0.0f, cloneFlag.transform.DOScale(new Vector3(1.8f, 1.8f, 1.0f), ANIMATION_TIME_SELECT).SetEase(Ease.Linear));
             sequenceSelect.Insert(0.0f, DOTween.ToAlpha(() => cloneFlag.color, x => cloneFlag.color = x, 0.0f, ANIMATION_TIME_SELECT).SetEase(Ease.Linear));
 
@@ -359,6 +359,7 @@ public class SoldierEnemy : Unit {
                 break;
 
             case EnemyType.PARATROOPER:
+                sequenceParachute.Kill();
                 spriteParachute.transform.DOScale(Vector3.zero, ANIMATION_TIME_FADE_OUT_PARACHUTE).SetEase(Ease.InBack);
                 break;
 
@@ -493,7 +494,7 @@ public class SoldierEnemy : Unit {
     private void DestroyClone(SoldierEnemy copy) {
         // Unity's overloaded equality makes a destroyed object compare equal to null, so this
         // check holds even after the clone is gone.
-        if(copy.gameObject != null) {
+        if(copy != null) {
             Destroy(copy.gameObject);
         }
     }

@@ -181,7 +181,7 @@ public class SpawnManager
 		foreach( KeyValuePair< Nationality, float > random in this.randoms )
 		{
 			percent += random.Value;
-			if( value < percent )
+			if( value <= percent )
 			{
 				nation = random.Key;
 				break;

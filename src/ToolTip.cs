@@ -46,7 +46,7 @@ public class ToolTip : MonoBehaviour
     {
 
         // Moves back down relative to wherever it is now.
-        transform.DOLocalMoveY(transform.localPosition.y - ANIMATION_DISTANCE, ANIMATION_TIME_SHOW);
+        transform.DOLocalMoveY(transform.localPosition.y - ANIMATION_DISTANCE, ANIMATION_TIME_HIDE);
         DOTween.ToAlpha(() => image.color, x => image.color = x, 0, ANIMATION_TIME_HIDE);
         DOTween.ToAlpha(() => text.color, x => text.color = x, 0, ANIMATION_TIME_HIDE);
 

@@ -87,8 +87,8 @@ public class Truck : MonoBehaviour
 			// Collider goes off first so a second soldier cannot start another bump and run.
 			GetComponent<Collider>().enabled = false;
 
-			sequenceMove.Pause();
-			sequenceWheel.Pause();
+			sequenceMove.Kill();
+			sequenceWheel.Kill();
 
 			// Small knock-back of 0.08 units opposite to the travel direction before fleeing.
 			float x = 0.08f;
@@ -150,8 +150,8 @@ public class Truck : MonoBehaviour
 		// Disabling the collider blocks further taps and collisions while the truck shrinks.
 		GetComponent<Collider>().enabled = false;
 
-		sequenceMove.Pause();
-		sequenceWheel.Pause();
+		sequenceMove.Kill();
+		sequenceWheel.Kill();
 
 		transform.DOScale(Vector3.zero, ANIMATION_TIME_FADE_OUT)
 			.SetEase(Ease.InBack)
