@@ -287,7 +287,7 @@ public class AppManager : MonoBehaviour
 		Debug.Log("Google Play: Player Connected " + Singleton<GooglePlayManager>.Instance.player.name + "(" + Singleton<GooglePlayManager>.Instance.currentAccount + ")");
 
 
-		Singleton<GooglePlayManager>.Instance.SubmitScoreById(GameManager.LEADERBOARD_CAMPAIGN_GOOGLE, (long)0);
+		Singleton<GooglePlayManager>.Instance.SubmitScoreById(GameManager.LEADERBOARD_CAMPAIGN_GOOGLE, 0);
 	}
 
 	private void OnPlayerDisconnected()

@@ -65,7 +65,7 @@ public class Cannon : Unit
 		{
 			// The lottery's cannon upgrade makes the ball explode over a larger area.
 			bool enlarge = GameManager.getInstance ().getAbilityUpgrades ().Contains (AbilityUpgrade.CANNON_AREA);
-			CannonBall ball = Instantiate (this.cannonBallPrefab, this.transform.position, Quaternion.identity) as CannonBall;
+			CannonBall ball = Instantiate (this.cannonBallPrefab, this.transform.position, Quaternion.identity);
 			ball.Animate (this.target.transform.position, enlarge);
 		}
 		Invoke ("Recover", this.recovery);

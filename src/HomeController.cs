@@ -49,7 +49,7 @@ public class HomeController : MonoBehaviour {
 
 		// Eleven fires at x = -0.75 to 0.75 in steps of 0.15, started and stopped together.
 		for (int i = -5; i <= 5; i++) {
-			Fire fire = Instantiate(firePrefab) as Fire;
+			Fire fire = Instantiate(firePrefab);
 			fire.transform.parent = fireContainer.transform;
 			fire.transform.localPosition = new Vector3(i * 0.15f, 0, 0);
 			fires.Add(fire);
@@ -59,7 +59,7 @@ public class HomeController : MonoBehaviour {
 		// seconds in.
 		timerTruck = Random.Range(timerTruckDelay - 10, timerTruckDelay - 2);
 
-		Invoke("SimulateSoldierChat", (float) Random.Range(5, 20));
+		Invoke("SimulateSoldierChat", Random.Range(5, 20));
 	}
 
 	void Update () {
@@ -121,7 +121,7 @@ public class HomeController : MonoBehaviour {
 		}
 
 		foreach (float position in positions) {
-			Wall wall = Instantiate(wallPrefab, Vector3.zero, Quaternion.identity) as Wall;
+			Wall wall = Instantiate(wallPrefab, Vector3.zero, Quaternion.identity);
 			wall.transform.parent = containerWall.transform;
 			wall.transform.localPosition = new Vector3(position, 0, 0);
 			walls.Add(wall);
@@ -142,7 +142,7 @@ public class HomeController : MonoBehaviour {
 		}
 
 		foreach (float position in positions) {
-			SoldierHome soldier = Instantiate(soldierHomePrefab, Vector3.zero, Quaternion.identity) as SoldierHome;
+			SoldierHome soldier = Instantiate(soldierHomePrefab, Vector3.zero, Quaternion.identity);
 			soldier.transform.parent = transform;
 			soldier.transform.localPosition = new Vector3(position, 0, 0);
 			homeSoldiers.Add(soldier);
@@ -150,7 +150,7 @@ public class HomeController : MonoBehaviour {
 	}
 
 	private void CreateSkeleton(float x1, float x2) {
-		tk2dSprite skeleton = Instantiate(spriteSkeleton, Vector3.zero, Quaternion.identity) as tk2dSprite;
+		tk2dSprite skeleton = Instantiate(spriteSkeleton, Vector3.zero, Quaternion.identity);
 		skeleton.transform.parent = containerSkeletons.transform;
 		skeleton.transform.localPosition = new Vector3(Random.Range(x1, x2), Random.Range(0.3f, 0.4f), 0);
 		skeleton.transform.Rotate(new Vector3(0, 0, Random.Range(0, 360)));
@@ -351,7 +351,7 @@ public class HomeController : MonoBehaviour {
 	}
 
 	void SpawnTruck() {
-		Truck truck = Instantiate(truckPrefab, Vector3.zero, Quaternion.identity) as Truck;
+		Truck truck = Instantiate(truckPrefab, Vector3.zero, Quaternion.identity);
 		truck.transform.parent = transform;
 
 		Direction direction = Direction.LEFT;
@@ -389,7 +389,7 @@ public class HomeController : MonoBehaviour {
 			Vector3 screenPos = panelAbility.getNextPosition();
 			button.setFilled();
 
-			AbilityDrop drop = Instantiate(abilityDrop, new Vector3(pos.x, pos.y, pos.z - 1), Quaternion.identity) as AbilityDrop;
+			AbilityDrop drop = Instantiate(abilityDrop, new Vector3(pos.x, pos.y, pos.z - 1), Quaternion.identity);
 			drop.OnAnimationComplete += delegate() {
 				button.SetAbility(ability);
 				// The tip pauses the game and is shown only for an ability not yet seen.
@@ -451,6 +451,6 @@ public class HomeController : MonoBehaviour {
 		}
 		// Re-schedules itself every 10 to 19 seconds; chat only happens while no enemies are
 		// engaged.
-		Invoke("SimulateSoldierChat", (float)Random.Range(10, 20));
+		Invoke("SimulateSoldierChat", Random.Range(10, 20));
 	}
 }

@@ -297,7 +297,7 @@ public class SoldierController : MonoBehaviour {
 		// Each new row is placed 0.01 nearer the camera per existing row, so later rows draw over
 		// earlier ones.
 		SoldierEnemy soldier = Instantiate(soldierPrefab, new Vector3(positions[i], y, transform.localPosition.z - (soldiers.Count * 0.01f)),
-					Quaternion.identity) as SoldierEnemy;
+					Quaternion.identity);
 		soldier.SetNationality(nationality);
 		RegisterEvents(soldier);
 		soldier.transform.parent = this.transform;
@@ -420,7 +420,7 @@ public class SoldierController : MonoBehaviour {
         List<SoldierEnemy> row = new List<SoldierEnemy>();
 		for (int i = 0; i < positions.Count; i++) {
             SoldierEnemy soldier = Instantiate(soldierPrefab, new Vector3(positions[i], y, transform.localPosition.z - (soldiers.Count * 0.01f)),
-                Quaternion.identity) as SoldierEnemy;
+                Quaternion.identity);
             // The grid so far goes to SpawnManager, so its choice can depend on earlier rows.
             EnemyType type = spawnManager.GetRandomType(soldiers);
             switch (type) {
@@ -514,7 +514,7 @@ public class SoldierController : MonoBehaviour {
         // Paratroopers start at a random x across the full scene width, at the top edge, and in
         // front of the rows.
         SoldierEnemy soldier = Instantiate(soldierPrefab, new Vector3(Random.Range(-SceneController.WIDTH, SceneController.WIDTH),
-                SceneController.HEIGHT, transform.localPosition.z - 2f), Quaternion.identity) as SoldierEnemy;
+                SceneController.HEIGHT, transform.localPosition.z - 2f), Quaternion.identity);
         soldier.SetParatrooper(getNormalSpeed());
         soldier.transform.parent = this.transform;
         paratroopers.Add(soldier);
@@ -900,7 +900,7 @@ public class SoldierController : MonoBehaviour {
 	
 	private void SpawnShuriken(float x, float y, Direction direction) {
 		Shuriken shuriken = Instantiate(shurikenPrefab, new Vector3(x, y, transform.localPosition.z - 2f),
-				Quaternion.identity) as Shuriken;
+				Quaternion.identity);
 		shuriken.transform.parent = this.transform;
 		shuriken.Animate(direction);
 	}
@@ -920,7 +920,7 @@ public class SoldierController : MonoBehaviour {
 	private IEnumerator SpawnFist(float x, float y) {
 		yield return new WaitForSeconds(Random.Range(0f, 0.5f));
 		Fist fist = Instantiate(fistPrefab, new Vector3(x,
-						y, transform.localPosition.z - 2f), Quaternion.identity) as Fist;
+						y, transform.localPosition.z - 2f), Quaternion.identity);
 		fist.transform.parent = this.transform;
 		fist.Animate();
 	}
@@ -944,7 +944,7 @@ public class SoldierController : MonoBehaviour {
 		yield return new WaitForSeconds(delay);
 		SoundManager.getInstance().PlayNuclearBomb();
 		NuclearBomb bomb = Instantiate(nuclearBombPrefab, new Vector3(pos.x, SceneController.HEIGHT + 0.2f,
-				this.transform.localPosition.z - 2f), Quaternion.identity) as NuclearBomb;
+				this.transform.localPosition.z - 2f), Quaternion.identity);
 		bomb.transform.parent = this.transform;
 		bomb.Animate(pos.x, pos.y);
 	}
@@ -1003,13 +1003,13 @@ public class SoldierController : MonoBehaviour {
         // Two planes cross the row from opposite sides, each starting just beyond the scene width.
         float x = SceneController.WIDTH + 0.2f;
 		JetPlane plane = Instantiate(planePrefab, new Vector3(x, y,
-				this.transform.localPosition.z - 2f), Quaternion.identity) as JetPlane;
+				this.transform.localPosition.z - 2f), Quaternion.identity);
 		plane.transform.parent = this.transform;
 		plane.transform.Rotate(new Vector3(0f, 0f, -90f));
 		plane.Animate(-x);
 		
 		JetPlane plane2 = Instantiate(planePrefab, new Vector3(-x, y,
-				this.transform.localPosition.z - 2f), Quaternion.identity) as JetPlane;
+				this.transform.localPosition.z - 2f), Quaternion.identity);
 		plane2.transform.parent = this.transform;
 		plane2.transform.Rotate(new Vector3(0f, 0f, 90f));
 		plane2.Animate(x);
@@ -1056,7 +1056,7 @@ public class SoldierController : MonoBehaviour {
 	private IEnumerator SpawnMissile(Vector3 position, float waitTime) {
 		yield return new WaitForSeconds(waitTime);
 		MachineGunAttack attack = Instantiate(machineGunAttackPrefab, new Vector3(
-				position.x + Random.Range(-0.1f, 0.1f), -1f, position.z), Quaternion.identity) as MachineGunAttack;
+				position.x + Random.Range(-0.1f, 0.1f), -1f, position.z), Quaternion.identity);
 		attack.Animate(position);
 	}
 	
@@ -1081,7 +1081,7 @@ public class SoldierController : MonoBehaviour {
 	private IEnumerator SpawnSniperAttack(Vector3 position, float waitTime) {
         yield return new WaitForSeconds(waitTime);
         SniperScope scope = Instantiate(sniperScopePrefab, position,
-				Quaternion.identity) as SniperScope;
+				Quaternion.identity);
 	}
 
 	/// <summary>
@@ -1253,7 +1253,7 @@ public class SoldierController : MonoBehaviour {
     }
 
     public void SpawnExplosion(float x, float y) {
-        AirAttack attack = Instantiate(airAttackPrefab, new Vector3(x, y, this.transform.localPosition.z - 2), Quaternion.identity) as AirAttack;
+        AirAttack attack = Instantiate(airAttackPrefab, new Vector3(x, y, this.transform.localPosition.z - 2), Quaternion.identity);
     }
     
     private float getNormalSpeed() {

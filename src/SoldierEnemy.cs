@@ -316,7 +316,7 @@ public class SoldierEnemy : Unit {
     public void MarkSelected(bool select, int number = 0) {
         if(select) {
             // The clone flag grows and fades out as a one-shot pulse and is destroyed when it ends.
-            tk2dSprite cloneFlag = Instantiate(spriteFlag) as tk2dSprite;
+            tk2dSprite cloneFlag = Instantiate(spriteFlag);
             cloneFlag.transform.parent = transform;
             cloneFlag.transform.localPosition = new Vector3(spriteFlag.transform.localPosition.x, spriteFlag.transform.localPosition.y, spriteFlag.transform.localPosition.z - 0.1f);
 
@@ -471,7 +471,7 @@ public class SoldierEnemy : Unit {
         // The fleeing figure is a fresh clone that turns and walks 2 units up before it is
         // destroyed. This instance hides its sprites and is marked killed at once, so the game
         // logic treats it as gone.
-        SoldierEnemy copy = Instantiate(this, transform.position, Quaternion.identity) as SoldierEnemy;
+        SoldierEnemy copy = Instantiate(this, transform.position, Quaternion.identity);
 
         Sequence sequenceFlee = DOTween.Sequence().OnComplete(delegate() {
             DestroyClone(copy);
@@ -541,7 +541,7 @@ public class SoldierEnemy : Unit {
             if(type == EnemyType.TWO_GUN) {
                 // The twin gun fires two bullets 0.04 to either side of centre. Each deals the
                 // full damage, which is already four times the base.
-                Bullet bullet1 = Instantiate(bulletPrefab, new Vector3(transform.position.x + 0.04f, transform.position.y, transform.position.z), Quaternion.identity) as Bullet;
+                Bullet bullet1 = Instantiate(bulletPrefab, new Vector3(transform.position.x + 0.04f, transform.position.y, transform.position.z), Quaternion.identity);
                 bullet1.Animate(targetPosition, transform.rotation);
                 bullet1.OnAnimationComplete += delegate() {
                     if(!target.IsKilled()) {
@@ -549,7 +549,7 @@ public class SoldierEnemy : Unit {
                     }
                 };
                 
-                Bullet bullet2 = Instantiate(bulletPrefab, new Vector3(transform.position.x - 0.04f, transform.position.y, transform.position.z), Quaternion.identity) as Bullet;
+                Bullet bullet2 = Instantiate(bulletPrefab, new Vector3(transform.position.x - 0.04f, transform.position.y, transform.position.z), Quaternion.identity);
                 bullet2.Animate(targetPosition, transform.rotation);
                 bullet2.OnAnimationComplete += delegate() {
                     if(!target.IsKilled()) {
@@ -557,7 +557,7 @@ public class SoldierEnemy : Unit {
                     }
                 };
             } else if(type == EnemyType.MISSILE) {
-                BulletMissile bullet = Instantiate(bulletMissilePrefab, tipMissile.transform.position, Quaternion.identity) as BulletMissile;
+                BulletMissile bullet = Instantiate(bulletMissilePrefab, tipMissile.transform.position, Quaternion.identity);
                 bullet.Animate(targetPosition, transform.rotation);
                 bullet.OnAnimationComplete += delegate() {
                     if(!target.IsKilled()) {
@@ -565,7 +565,7 @@ public class SoldierEnemy : Unit {
                     }
                 };
             } else {
-                Bullet bullet = Instantiate(bulletPrefab, tip.transform.position, Quaternion.identity) as Bullet;
+                Bullet bullet = Instantiate(bulletPrefab, tip.transform.position, Quaternion.identity);
                 bullet.Animate(targetPosition, transform.rotation);
                 bullet.OnAnimationComplete += delegate() {
                     if(!target.IsKilled()) {

@@ -195,7 +195,7 @@ public class SoldierHome : Unit
 		// so firing is never blocked.
 		if (!this.target.IsKilled ()) 
 		{
-			Bullet bullet = Instantiate (this.bulletPrefab, tip.transform.position, Quaternion.identity) as Bullet;
+			Bullet bullet = Instantiate (this.bulletPrefab, tip.transform.position, Quaternion.identity);
 			bullet.Animate (target.transform.position, this.transform.rotation);
 
 			bullet.OnAnimationComplete += () => {

@@ -79,7 +79,7 @@ public class Wall : Unit
 			{
 				// Opacity follows remaining health plus 0.25, e.g. 25 of 50 HP gives alpha 0.75; a
 				// destroyed wall stays at 0.25.
-				float percent = (float) this.hp / (float) this.hpMax;
+				float percent = (float) this.hp / this.hpMax;
 				this.spriteBag.color = new Color( 1.0f, 1.0f, 1.0f, percent + 0.25f );
 			}
 		}
