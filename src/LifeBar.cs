@@ -90,7 +90,7 @@ public class LifeBar : MenuBar {
 
     public void Enable(bool enable)
     {
-        GetComponent<UnityEngine.UI.Button>().interactable = enable;
+        GetComponent<Button>().interactable = enable;
     }
 
 }

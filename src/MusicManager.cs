@@ -72,8 +72,8 @@ public class MusicManager : MonoBehaviour
 
 	public void FadeoutMusic()
 	{
-		DG.Tweening.DOTween.To(() => audioMusicIntro.volume, x => audioMusicIntro.volume = x, 0, 6)
-			.SetEase(DG.Tweening.Ease.Linear);
+		DOTween.To(() => audioMusicIntro.volume, x => audioMusicIntro.volume = x, 0, 6)
+			.SetEase(Ease.Linear);
 	}
 
 	public float getMusicVolume()

@@ -26,23 +26,23 @@ public class SoldierController : MonoBehaviour {
 	/// higher row index sits further up the field. Every row holds one soldier per entry in
 	/// positions.
 	/// </summary>
-	private System.Collections.Generic.List<System.Collections.Generic.List<SoldierEnemy>> soldiers = new System.Collections.Generic.List<System.Collections.Generic.List<SoldierEnemy>>();
-    private System.Collections.Generic.List<SoldierEnemy> selected = new System.Collections.Generic.List<SoldierEnemy>();
+	private List<List<SoldierEnemy>> soldiers = new List<List<SoldierEnemy>>();
+    private List<SoldierEnemy> selected = new List<SoldierEnemy>();
     /// <summary>
     /// Paratroopers are kept apart from the row grid, so matching, MoveBack and the row counts
     /// never see them. Only Pause reaches them.
     /// </summary>
-    private System.Collections.Generic.List<SoldierEnemy> paratroopers = new System.Collections.Generic.List<SoldierEnemy>();
+    private List<SoldierEnemy> paratroopers = new List<SoldierEnemy>();
 	/// <summary>
 	/// Column x positions, filled once in Start. A column index into a row is also an index into
 	/// this list.
 	/// </summary>
-	private System.Collections.Generic.List<float> positions = new System.Collections.Generic.List<float>();
+	private List<float> positions = new List<float>();
 	/// <summary>
 	/// Special, neutral and paratrooper soldiers whose tip has not been seen yet. Each is shown
 	/// once, when it comes down past the tip line in Update.
 	/// </summary>
-	private System.Collections.Generic.List<SoldierEnemy> soldiersTip = new System.Collections.Generic.List<SoldierEnemy>();
+	private List<SoldierEnemy> soldiersTip = new List<SoldierEnemy>();
     /// <summary>
     /// Vertical nudge for special types, applied at spawn. MoveBack takes it back off when a
     /// soldier slides into another cell. Every special type needs an entry, or the lookup throws.
