@@ -27,20 +27,18 @@ public class BuyLifeWindow : MenuWindow
         if (PlayerProfile.getInstance().getLives() >= PlayerProfile.INITIAL_LIVES)
             return;
 
-        int price = COINS_PER_LIFE;
         // DeductCoins returns false when coins are short; the life is awarded only after the
         // deduction succeeds.
-        if (PlayerProfile.getInstance().DeductCoins(price))
+        if (PlayerProfile.getInstance().DeductCoins(COINS_PER_LIFE))
         {
             SoundManager.getInstance().PlayPickItem();
             PlayerProfile.getInstance().AwardLife();
             CameraBackground.getInstance().PlayHearts();
 
-            string eventName = "buyLife";
             var parameters = new Dictionary<string, object>();
             // Analytics records how many countries the player holds at the moment of purchase.
             parameters.Add("countries", PlayerProfile.getInstance().GetMyCountries().Count);
-            UnityEngine.Analytics.Analytics.CustomEvent(eventName, parameters);
+            UnityEngine.Analytics.Analytics.CustomEvent("buyLife", parameters);
         }
     }
 

@@ -20,8 +20,7 @@ public class LevelWindow : MenuWindow {
 
 	// Use this for initialization
 	void Awake () {
-		Star[] stars_ = GetComponentsInChildren<Star>();
-		foreach (Star star in stars_) {
+		foreach (Star star in GetComponentsInChildren<Star>()) {
 			stars.Add(star);
 		}
 	}

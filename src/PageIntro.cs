@@ -450,8 +450,7 @@ public class PageIntro : MonoBehaviour
         container.gameObject.SetActive(true);
         smokes.gameObject.SetActive(true);
 
-        PlaneIntro[] arrayPlanes = planes.GetComponentsInChildren<PlaneIntro>();
-        foreach (PlaneIntro plane in arrayPlanes)
+        foreach (PlaneIntro plane in planes.GetComponentsInChildren<PlaneIntro>())
             plane.Animate();
 
         // The first pair goes off within 0.2 s; the loop then adds nine pairs, each spread across

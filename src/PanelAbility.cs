@@ -27,8 +27,7 @@ public class PanelAbility : MonoBehaviour {
 	{
 		// The button order follows the child order in the hierarchy, which fixes slot indexes 0 to
 		// 3.
-		ButtonAbility[] abilities = this.GetComponentsInChildren<ButtonAbility>();
-		foreach( ButtonAbility button in abilities )
+		foreach( ButtonAbility button in this.GetComponentsInChildren<ButtonAbility>() )
 		{
 			this.buttons.Add( button );
 		}

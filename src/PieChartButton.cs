@@ -9,7 +9,7 @@ public class PieChartButton : MonoBehaviour {
 
 	void Start () {
 		// The float cast avoids integer division. 50 of 200 countries gives 0.25.
-		float schg = (float)PlayerProfile.getInstance().GetMyCountries().Count / worldMap.countries.Length; 
-		imageCircleGreen.fillAmount = schg;
+		float ownedShare = (float)PlayerProfile.getInstance().GetMyCountries().Count / worldMap.countries.Length; 
+		imageCircleGreen.fillAmount = ownedShare;
 	}
 }

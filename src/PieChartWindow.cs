@@ -14,11 +14,11 @@ public class PieChartWindow : MonoBehaviour {
 	public UnityEngine.UI.Text textEnemy;
 	
 	void Start () {
-		float schg = (float)PlayerProfile.getInstance().GetMyCountries().Count / worldMap.countries.Length; 
+		float ownedShare = (float)PlayerProfile.getInstance().GetMyCountries().Count / worldMap.countries.Length; 
 		// Both values are truncated, e.g. 1 of 3 gives 33% and 67%, which still sum to 100.
-		textHome.text = ((int)(schg * 100)) + "%";
-		textEnemy.text = (100 - (int)(schg * 100)) + "%";
-		imageCircleGreen.fillAmount = schg;
+		textHome.text = ((int)(ownedShare * 100)) + "%";
+		textEnemy.text = (100 - (int)(ownedShare * 100)) + "%";
+		imageCircleGreen.fillAmount = ownedShare;
 	}
 	
 	public void Show(float y) {

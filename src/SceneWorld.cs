@@ -81,8 +81,7 @@ public class SceneWorld : MonoBehaviour {
 		// Every country is greyed first so the owned colours below overwrite it. Green-yellow
 		// marks 3 or more stars, yellow fewer.
 		foreach (Country country in map.countries) {
-			Color color = Color.grey;
-			map.ToggleCountrySurface (map.GetCountryIndex(country.name), true, color);
+			map.ToggleCountrySurface (map.GetCountryIndex(country.name), true, Color.grey);
 		}
 		foreach (CountryInfo myCountry in PlayerProfile.getInstance().GetMyCountries()) {
 			Color color;

@@ -796,9 +796,8 @@ public class SoldierController : MonoBehaviour {
 					// two swap indices.
 					soldiers[i + count][j].transform.localPosition = soldiers[i][j].transform.localPosition;
                     soldier.Retreat(moveY);
-                    SoldierEnemy aux = soldier;
                     soldiers[i][j] = soldiers[i + count][j];
-                    soldiers[i + count][j] = aux;
+                    soldiers[i + count][j] = soldier;
 				}
 			}
 		}
@@ -1080,7 +1079,7 @@ public class SoldierController : MonoBehaviour {
 
 	private IEnumerator SpawnSniperAttack(Vector3 position, float waitTime) {
         yield return new WaitForSeconds(waitTime);
-        SniperScope scope = Instantiate(sniperScopePrefab, position,
+        Instantiate(sniperScopePrefab, position,
 				Quaternion.identity);
 	}
 
@@ -1253,7 +1252,7 @@ public class SoldierController : MonoBehaviour {
     }
 
     public void SpawnExplosion(float x, float y) {
-        AirAttack attack = Instantiate(airAttackPrefab, new Vector3(x, y, this.transform.localPosition.z - 2), Quaternion.identity);
+        Instantiate(airAttackPrefab, new Vector3(x, y, this.transform.localPosition.z - 2), Quaternion.identity);
     }
     
     private float getNormalSpeed() {
