@@ -230,8 +230,8 @@ public class AppManager : MonoBehaviour
 	public void ShowRatePopup()
 	{
 
-		AndroidRateUsPopUp Popup = AndroidRateUsPopUp.Create("Enjoy ArmyCrush 2?", "Please review to support future updates!", "market://details?id=com.evdevo.armycrush2");
-		Popup.ActionComplete += OnRatePopUpClose;
+		AndroidRateUsPopUp popup = AndroidRateUsPopUp.Create("Enjoy ArmyCrush 2?", "Please review to support future updates!", "market://details?id=com.evdevo.armycrush2");
+		popup.ActionComplete += OnRatePopUpClose;
 	}
 
 	void OnRatePopUpClose(AndroidDialogResult result)

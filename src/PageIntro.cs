@@ -434,10 +434,10 @@ public class PageIntro : MonoBehaviour
     {
         SoundManager.getInstance().PlaySlam();
         // The short gap lets the slam be heard before the door sound and the menu load.
-        Invoke("GoToMainMenu2", 0.2f);
+        Invoke("GoToMainMenu", 0.2f);
     }
 
-    void GoToMainMenu2()
+    void GoToMainMenu()
     {
         SoundManager.getInstance().PlayDoorOpen();
         AppManager.getInstance().LoadMainMenu();

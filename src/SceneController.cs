@@ -438,20 +438,20 @@ public class SceneController : MonoBehaviour
 
         // One star for winning, plus one if no wall was lost and one if no soldier was lost: at
         // most 3.
-        int noStars = 1;
+        int numOfStars = 1;
 
         if (homeController.getAliveWallCount() == homeController.getWallCount())
         {
-            noStars++;
+            numOfStars++;
         }
 
         if (homeController.getAliveSoldierCount() == homeController.getSoldierCount())
         {
-            noStars++;
+            numOfStars++;
 
         }
 
-        levelCompleteWindow.Show(noStars);
+        levelCompleteWindow.Show(numOfStars);
 
         imageGrey.Show();
 
@@ -503,26 +503,26 @@ public class SceneController : MonoBehaviour
     private void ShowGameOverWindow()
     {
 
-        int score = -1;
+        int coins = -1;
 
         if (continueCounter == 0)
         {
-            score = 0;
+            coins = 0;
         }
         else if (continueCounter == 1)
         {
-            score = GameManager.CONTINUE_COST_BASE;
+            coins = GameManager.CONTINUE_COST_BASE;
         }
         else if (continueCounter == 2)
         {
-            score = (int)(GameManager.CONTINUE_COST_BASE * 2.5f);
+            coins = (int)(GameManager.CONTINUE_COST_BASE * 2.5f);
         }
         else if (continueCounter == 3)
         {
-            score = GameManager.CONTINUE_COST_BASE * 5;
+            coins = GameManager.CONTINUE_COST_BASE * 5;
         }
 
-        gameoverWindow.Show(score);
+        gameoverWindow.Show(coins);
 
         imageGrey.Show();
     }
@@ -870,9 +870,9 @@ public class SceneController : MonoBehaviour
         if (difficulty > 0)
         {
 
-            int rand = Random.Range(2, 6);
+            int cloudCount = Random.Range(2, 6);
 
-            for (int i = 0; i < rand; i++)
+            for (int i = 0; i < cloudCount; i++)
             {
                 // Each cloud gets its own random delay of up to 15 seconds and a z offset of 0.01
                 // per index, which gives clouds in one wave a distinct depth order.

@@ -183,30 +183,30 @@ public class SoldierController : MonoBehaviour {
 
 			spawnPositionY += SoldierEnemy.HEIGHT;
 
-			// a moves every tutorial index past the extra iPad column on the left.
-			int a = 0;
+			// firstColumn moves every tutorial index past the extra iPad column on the left.
+			int firstColumn = 0;
 			if (AppManager.PLATFORM == Platform.IPAD) {
-				a = 1;
+				firstColumn = 1;
 			}
 			// First lesson: three Russians in a row, side by side, in the front row.
-			tutorialMatch1.Add(tutorialRow1[2 + a]);
-			tutorialMatch1.Add(tutorialRow1[3 + a]);
-			tutorialMatch1.Add(tutorialRow1[4 + a]);
+			tutorialMatch1.Add(tutorialRow1[2 + firstColumn]);
+			tutorialMatch1.Add(tutorialRow1[3 + firstColumn]);
+			tutorialMatch1.Add(tutorialRow1[4 + firstColumn]);
 
 			// Second lesson: a bent chain of three British, going from the second row back to the
 			// front row.
-			tutorialMatch2.Add(tutorialRow2[1 + a]);
-			tutorialMatch2.Add(tutorialRow1[1 + a]);
-			tutorialMatch2.Add(tutorialRow1[a]);
+			tutorialMatch2.Add(tutorialRow2[1 + firstColumn]);
+			tutorialMatch2.Add(tutorialRow1[1 + firstColumn]);
+			tutorialMatch2.Add(tutorialRow1[firstColumn]);
 
 			// Third lesson: a six-soldier American zigzag across all three rows. It uses diagonal
 			// steps and is long enough to set off a special attack.
-			tutorialMatch3.Add(tutorialRow2[a]);
-			tutorialMatch3.Add(tutorialRow3[1 + a]);
-			tutorialMatch3.Add(tutorialRow2[2 + a]);
-			tutorialMatch3.Add(tutorialRow3[3 + a]);
-			tutorialMatch3.Add(tutorialRow2[4 + a]);
-			tutorialMatch3.Add(tutorialRow1[5 + a]);
+			tutorialMatch3.Add(tutorialRow2[firstColumn]);
+			tutorialMatch3.Add(tutorialRow3[1 + firstColumn]);
+			tutorialMatch3.Add(tutorialRow2[2 + firstColumn]);
+			tutorialMatch3.Add(tutorialRow3[3 + firstColumn]);
+			tutorialMatch3.Add(tutorialRow2[4 + firstColumn]);
+			tutorialMatch3.Add(tutorialRow1[5 + firstColumn]);
 		}
 
 		for (int i = 0; i < rowCount; i++) {
@@ -1180,28 +1180,28 @@ public class SoldierController : MonoBehaviour {
             for (int j = 0; j < soldiers[i].Count; j++) {
                 SoldierEnemy s = soldiers[i][j];
                 if (s == s1) {
-                    List<int> next = new List<int>();
-                    List<int> nextInd = new List<int>();
+                    List<int> rows = new List<int>();
+                    List<int> columns = new List<int>();
 
-                    next.Add(i);
+                    rows.Add(i);
                     if (i > 0) {
-                        next.Add(i - 1);
+                        rows.Add(i - 1);
                     }
                     if (i < (soldiers.Count - 1)) {
-                        next.Add(i + 1);
+                        rows.Add(i + 1);
                     }
 
-                    nextInd.Add(j);
+                    columns.Add(j);
                     if (j > 0) {
-                        nextInd.Add(j - 1);
+                        columns.Add(j - 1);
                     }
                     if (j < (soldiers[i].Count - 1)) {
-                        nextInd.Add(j + 1);
+                        columns.Add(j + 1);
                     }
 
-                    foreach (int x in next) {
-                        foreach (int y in nextInd) {
-                            if (soldiers[x][y] == s2) {
+                    foreach (int row in rows) {
+                        foreach (int column in columns) {
+                            if (soldiers[row][column] == s2) {
                                 return true;
                             }
                         }

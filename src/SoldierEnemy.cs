@@ -503,12 +503,12 @@ public class SoldierEnemy : Unit {
         animator.Stop();
         // The scale is 2000 frames per second for each unit of speed. Example: a speed of 0.005
         // gives 10 fps. Paratroopers use none of these clips.
-        float t = 2000.0f;
-        animator.GetClipByName("forward").fps = speed * t;
-        animator.GetClipByName("armored").fps = speed * t;
-        animator.GetClipByName("bomber").fps = speed * t;
-        animator.GetClipByName("twoGun").fps = speed * t;
-        animator.GetClipByName("missle").fps = speed * t;
+        float fpsPerSpeed = 2000.0f;
+        animator.GetClipByName("forward").fps = speed * fpsPerSpeed;
+        animator.GetClipByName("armored").fps = speed * fpsPerSpeed;
+        animator.GetClipByName("bomber").fps = speed * fpsPerSpeed;
+        animator.GetClipByName("twoGun").fps = speed * fpsPerSpeed;
+        animator.GetClipByName("missle").fps = speed * fpsPerSpeed;
         animator.Play();
     }
 

@@ -19,7 +19,7 @@ public class SpawnManager
 
 	private int paratrooperCount;
 	private List<Nationality> nationalities = new List<Nationality>();
-	private Dictionary<Nationality, float> randoms = new Dictionary<Nationality, float>();
+	private Dictionary<Nationality, float> weights = new Dictionary<Nationality, float>();
 	private List<EnemyType> specialTypes = new List<EnemyType>();
 
 	/// <summary>
@@ -63,7 +63,7 @@ public class SpawnManager
 		{
 			// Every nation starts with an equal weight of 1; getRandomNationality lowers it each
 			// time the nation is picked.
-			randoms.Add( nation, 1.0f );
+			weights.Add( nation, 1.0f );
 		}
 
 		// If story mode then set the special units depending on difficulty
@@ -96,7 +96,7 @@ public class SpawnManager
 	/// </summary>
 	public EnemyType GetRandomType( List< List<SoldierEnemy> > soldiers )
 	{
-		Dictionary<Nationality, int> nationalities = new Dictionary<Nationality, int>();
+		Dictionary<Nationality, int> nationalityCounts = new Dictionary<Nationality, int>();
 		int specialCount = 0;
 
 		// Search the soldiers in the battlefield
@@ -113,13 +113,13 @@ public class SpawnManager
 						specialCount ++;
 					}
 					// Normal Soldiers
-					else if( nationalities.ContainsKey( soldier.getNationality() ) )
+					else if( nationalityCounts.ContainsKey( soldier.getNationality() ) )
 					{
-						nationalities[ soldier.getNationality() ] ++;
+						nationalityCounts[ soldier.getNationality() ] ++;
 					}
 					else
 					{
-						nationalities.Add( soldier.getNationality(), 1 );
+						nationalityCounts.Add( soldier.getNationality(), 1 );
 					}
 				}
 			}
@@ -171,29 +171,29 @@ public class SpawnManager
 	{
 		Nationality nation = Nationality.NONE;
 		float total = 0.0f;
-		foreach( KeyValuePair< Nationality, float > random in this.randoms )
+		foreach( KeyValuePair< Nationality, float > weight in this.weights )
 		{
-			total += random.Value;
+			total += weight.Value;
 		}
 		
 		float value = UnityEngine.Random.Range( 0, total );
 		float percent = 0.0f;
-		foreach( KeyValuePair< Nationality, float > random in this.randoms )
+		foreach( KeyValuePair< Nationality, float > weight in this.weights )
 		{
-			percent += random.Value;
+			percent += weight.Value;
 			if( value <= percent )
 			{
-				nation = random.Key;
+				nation = weight.Key;
 				break;
 			}
 		}
 		// Balance
-		if( this.randoms[ nation ] > 0.0f )
+		if( this.weights[ nation ] > 0.0f )
 		{
-			this.randoms[ nation ] = this.randoms[ nation ] * ( 1.0f - SpawnManager.PERCENT_BALANCE );
-			if( this.randoms[ nation ] < 0.0f )
+			this.weights[ nation ] = this.weights[ nation ] * ( 1.0f - SpawnManager.PERCENT_BALANCE );
+			if( this.weights[ nation ] < 0.0f )
 			{
-				this.randoms[ nation ] = 0.0f;
+				this.weights[ nation ] = 0.0f;
 			}
 		}
 

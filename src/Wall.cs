@@ -142,7 +142,7 @@ public class Wall : Unit
 		Debug.Log ("Wall Renew: HP=" + this.hp);
 	}
 
-	public override void Fire( Unit Target )
+	public override void Fire( Unit target )
 	{
 		// Nothing to do
 	}
