@@ -16,12 +16,11 @@ public class BuyWindow : MenuWindow {
 
         posY = -70;
         
-        // These labels are not tied to the product ids below; keep both in step when a pack
-        // changes.
-        textReward1.text = 1000.ToString();
-        textReward2.text = 2200.ToString();
-        textReward3.text = 6000.ToString();
-        textReward4.text = 15000.ToString();
+        // Each label shows the coins that AppManager awards for its pack.
+        textReward1.text = AppManager.PACKAGE_1_REWARD.ToString();
+        textReward2.text = AppManager.PACKAGE_2_REWARD.ToString();
+        textReward3.text = AppManager.PACKAGE_3_REWARD.ToString();
+        textReward4.text = AppManager.PACKAGE_4_REWARD.ToString();
 
     }
     
@@ -30,7 +29,7 @@ public class BuyWindow : MenuWindow {
         SoundManager.getInstance().PlayPop();
 
         // Product ids must match those registered in the store; AppManager runs the purchase.
-        AppManager.getInstance().BuyItem("armycrush2.coins.small");
+        AppManager.getInstance().BuyItem(AppManager.PACKAGE_1);
         
     }
 
@@ -38,7 +37,7 @@ public class BuyWindow : MenuWindow {
     {
         SoundManager.getInstance().PlayPop();
 
-        AppManager.getInstance().BuyItem("armycrush2.coins.medium");
+        AppManager.getInstance().BuyItem(AppManager.PACKAGE_2);
 
     }
 
@@ -46,7 +45,7 @@ public class BuyWindow : MenuWindow {
     {
         SoundManager.getInstance().PlayPop();
 
-        AppManager.getInstance().BuyItem("armycrush2.coins.large");
+        AppManager.getInstance().BuyItem(AppManager.PACKAGE_3);
  
     }
 
@@ -54,7 +53,7 @@ public class BuyWindow : MenuWindow {
     {
         SoundManager.getInstance().PlayPop();
 
-        AppManager.getInstance().BuyItem("armycrush2.coins.deluxe");
+        AppManager.getInstance().BuyItem(AppManager.PACKAGE_4);
 
     }
 

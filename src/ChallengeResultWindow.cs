@@ -42,9 +42,9 @@ public class ChallengeResultWindow : ResultWindow
 		this.kills = kills;
 
 		// Lines reveal 0.8 s apart, at 0.8, 1.6 and 2.4 s, matching the window's slide in time.
-		Invoke("ShowTime", 0.8f);
-		Invoke("ShowKills", 0.8f * 2);
-		Invoke("ShowScore", 0.8f * 3);
+		Invoke("ShowTime", ANIMATION_TIME_SHOW);
+		Invoke("ShowKills", ANIMATION_TIME_SHOW * 2);
+		Invoke("ShowScore", ANIMATION_TIME_SHOW * 3);
 	}
 
 	private void ShowTime()

@@ -1215,7 +1215,7 @@ public class SoldierController : MonoBehaviour {
     public void Pause(bool pause) {
         if (pause) {
             // int.MaxValue seconds, so Update never counts it down. Only Pause(false) ends it.
-            pauseTime = 2147483647;
+            pauseTime = int.MaxValue;
         } else {
             pauseTime = 0;
         }

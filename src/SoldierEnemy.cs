@@ -233,7 +233,7 @@ public class SoldierEnemy : Unit {
             // arriving together do not stack; bombers sink 0.3 instead of 0.2. The walk cycle is
             // frozen on frame 1 once there.
             transform.DOLocalMove(new Vector3(transform.localPosition.x + UnityEngine.Random.Range(-0.05f, 0.05f), transform.localPosition.y - offset, transform.localPosition.z), ANIMATION_TIME_BATTLE).SetEase(Ease.Linear).OnComplete(StopAnimator);
-            transform.DOScale(new Vector3(SCALE_SHRINKED, SCALE_SHRINKED, 1.0f), 1.0f).SetEase(Ease.Linear);
+            transform.DOScale(new Vector3(SCALE_SHRINKED, SCALE_SHRINKED, 1.0f), ANIMATION_TIME_BATTLE).SetEase(Ease.Linear);
             FadeOutNationality();
         }
     }
