@@ -9,7 +9,7 @@ public class PageMainMenu : MonoBehaviour
 
     public static float ANIMATION_BUTTON_TIME = 0.3f;
     public static float ANIMATION_BUTTON_DISTANCE = 200;
-    public static float ANIMATION_BUTTON_DISTANCE_2 = 1000;
+    public static float ANIMATION_PANEL_DISTANCE = 1000;
 
     public ImageGrey imageGrey;
     public SettingsWindow settingsWindow;
@@ -92,7 +92,7 @@ public class PageMainMenu : MonoBehaviour
 
         // Offsets are relative to the current position, so two hides without a show push the
         // buttons further down.
-        panelButtons.transform.DOLocalMoveY(panelButtons.transform.localPosition.y - ANIMATION_BUTTON_DISTANCE_2, ANIMATION_BUTTON_TIME);
+        panelButtons.transform.DOLocalMoveY(panelButtons.transform.localPosition.y - ANIMATION_PANEL_DISTANCE, ANIMATION_BUTTON_TIME);
         buttonSettings.transform.DOLocalMoveY(buttonSettings.transform.localPosition.y - ANIMATION_BUTTON_DISTANCE, ANIMATION_BUTTON_TIME);
         buttonLeaderboard.transform.DOLocalMoveY(buttonLeaderboard.transform.localPosition.y - ANIMATION_BUTTON_DISTANCE, ANIMATION_BUTTON_TIME);
 
